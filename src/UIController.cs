@@ -197,6 +197,12 @@ public class UIController : MonoBehaviour
         distanceCoveredText.text = PrefsManager.distanceCoveredScore.ToString();
         zombiesKilledText.text = PrefsManager.zombiesKilledScore.ToString();
         zTagsValueText.text = PrefsManager.zTagsAmount.ToString();
+
+        if (SceneLoader.Instance.showShopMenu)
+        {
+            SceneLoader.Instance.showShopMenu = false;
+            OnPressedStoreButton();
+        }
     }
 
     // Update is called once per frame

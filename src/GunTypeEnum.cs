@@ -1,0 +1,5 @@
+public enum GunTypeEnum
+{
+    HandGun,
+    Rifle
+}
