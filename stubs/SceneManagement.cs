@@ -31,9 +31,9 @@ public static class SceneManager
         building = true;
         scenes[sceneName]();
         building = false;
-        foreach (GameObject built in GameObject.all.Skip(first).ToList())
+        foreach (GameObject root in GameObject.all.Skip(first).Where(g => g.transform.parent == null).ToList())
         {
-            built.Refresh();
+            root.Refresh();
         }
     }
 
