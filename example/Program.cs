@@ -13,7 +13,6 @@ using UnityEngine.UI.Extensions;
 public static class Program
 {
     static bool quit;
-    static Sprite buttonSprite = new Sprite { name = "button" };
 
     static void Main()
     {
@@ -101,7 +100,7 @@ public static class Program
     {
         Button button = Make<Button>(name, parent);
         button.onClick.AddListener(onClick);
-        button.gameObject.AddComponent<Image>().sprite = buttonSprite;
+        button.gameObject.AddComponent<Image>().sprite = new Sprite { name = name };
         if (label != null)
             Make<Text>(name + "Label", button.gameObject).text = label;
         return button.gameObject;

@@ -312,6 +312,7 @@ public class UIController : MonoBehaviour
         previousIcon = null;
 
         activeButton = creditsButton;
+        disabledButtonSprite = activeButton.GetComponent<Image>().sprite;
 
         if (activeRightSlotScreen != null)
         {

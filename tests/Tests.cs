@@ -60,8 +60,9 @@ public class MenuTests : GameTest
         Assert.Equal("settingButtonActive", Get<Image>("settingButton").sprite.name);
         Assert.Equal(1.1f, Program.Find("settingsIcon").transform.localScale.x);
 
-        Do("click storeButton", "wait 70");
-        Assert.Equal("button", Get<Image>("settingButton").sprite.name);
+        Do("click creditsButton", "click storeButton", "wait 70");
+        Assert.Equal("settingButton", Get<Image>("settingButton").sprite.name);
+        Assert.Equal("creditsButton", Get<Image>("creditsButton").sprite.name);
     }
 
     [Fact]
