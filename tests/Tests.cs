@@ -50,6 +50,7 @@ public class MenuTests : GameTest
         Assert.Equal(0.5f, Get<AudioSource>("buttonSoundSource").volume);
         Assert.Equal("Jogar 70", TextOf("playButtonLabel") + " " + TextOf("zTagsValueText"));
         Assert.Equal(new[] { "Revolver", "AK47" }, UtilityTools.instance.weapons.Select(w => w.name));
+        Assert.Single(GameObject.FindObjectsOfType<GameObject>(true), g => g.name == "alertCanvas");
     }
 
     [Fact]
