@@ -148,10 +148,10 @@ public class UIController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        float aspect = Screen.width;
-        float plat = Screen.height;
+        float width = Screen.width;
+        float height = Screen.height;
 
-        if (Mathf.Round(aspect/plat) == Mathf.Round((float)4f/3f))//ipads
+        if (Mathf.Round(width/height) == Mathf.Round(4f/3f))//ipads
         {
             Camera.main.fieldOfView = 75;
         }
