@@ -10,11 +10,11 @@ public class PressPlay : MonoBehaviour
     public CanvasGroup killScoreRegion;
 
     CanvasGroup buttonCanvasGroup;
-    Button playButtton;
+    Button playButton;
 
     void Awake()
     {
-        playButtton = GetComponent<Button>();
+        playButton = GetComponent<Button>();
         buttonCanvasGroup = GetComponent<CanvasGroup>();
     }
 
